@@ -1,6 +1,8 @@
 namespace LandaLix
 {
+    using LandaLix.Models;
     using System.Windows;
+    using System.Windows.Input;
 
     public partial class MainWindow : Window
     {
@@ -10,6 +12,16 @@ namespace LandaLix
 
             // Set after InitializeComponent, so the window passed in already has WallsTabControl.
             this.DataContext = new MainWindowViewModel(configurator, this);
+        }
+
+        private void MenuItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            ((MenuItemModel)((FrameworkElement)sender).DataContext).OnMouseLeftButtonDown(sender, e);
+        }
+
+        private void Device_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            ((WallDeviceModel)((FrameworkElement)sender).DataContext).OnMouseLeftButtonDown(sender, e);
         }
     }
 }

@@ -1,0 +1,9 @@
+namespace LandaLix.Models
+{
+    /// <summary>
+    /// 信号源
+    /// </summary>
+    public class InputModel
+    {
+    }
+}

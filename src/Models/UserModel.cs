@@ -1,0 +1,10 @@
+namespace LandaLix.Models
+{
+    public class UserModel
+    {
+        public string Name { get; set; }
+        public string Passsword { get; set; }
+        public bool Admin { get; set; }
+        public bool SavePassword { get; set; }
+    }
+}
