@@ -118,7 +118,7 @@ namespace WallDevice
                     new Thread(() => Serve(client)) { IsBackground = true }.Start();
                 }
             }
-            catch (SocketException)
+            catch (Exception ex) when (ex is SocketException || ex is InvalidOperationException)
             {
                 // Stop() ends the listener.
             }
