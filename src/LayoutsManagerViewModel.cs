@@ -91,12 +91,12 @@ namespace LandaLix
 		/// </summary>
 		public void SelectLayout(string name)
 		{
-			foreach (LayoutModel id in ActiveLayouts)
+			foreach (LayoutModel layout in ActiveLayouts)
 			{
-				id.IsSelected = id.Name==name;
-				if (id.IsSelected)
+				layout.IsSelected = layout.Name==name;
+				if (layout.IsSelected)
 				{
-					SelectedLayout = id;
+					SelectedLayout = layout;
 					LayoutName = SelectedLayout.Name;
 				}
 			}

@@ -55,8 +55,8 @@ namespace LandaLix.Controls
                 // Subtracting the grab offset gives the block's top-left corner. Example: cursor
                 // at (300,200) with grab offset (20,10) places the block at (280,190) before
                 // clamping.
-                Point AP = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
-                field.MoveView(AP.X, AP.Y);
+                Point topLeft = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
+                field.MoveView(topLeft.X, topLeft.Y);
             }
         }
 
@@ -68,8 +68,8 @@ namespace LandaLix.Controls
             {
                 UIElement parent = VisualTreeManager.FindVisualParent<Canvas>(this);
                 Point pos = e.GetPosition(parent);
-                Point AP = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
-                field.MoveView(AP.X, AP.Y);
+                Point topLeft = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
+                field.MoveView(topLeft.X, topLeft.Y);
                 // Measured from the raw cursor points, not the clamped ones, so a drag pushed
                 // against the canvas edge still counts as a move.
                 dragDistance = (pos - startPoint).Length;

@@ -46,8 +46,8 @@ namespace LandaLix.Controls
                 Point pos = e.GetPosition(parent);
                 // Grab offset is removed so the field follows the cursor without snapping; e.g.
                 // cursor (90,90), offset (10,40) places it at (80,50).
-                Point AP = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
-                field.MoveView(AP.X, AP.Y);
+                Point topLeft = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
+                field.MoveView(topLeft.X, topLeft.Y);
             }
         }
 
@@ -59,8 +59,8 @@ namespace LandaLix.Controls
             {
                 UIElement parent = VisualTreeManager.FindVisualParent<Canvas>(this);
                 Point pos = e.GetPosition(parent);
-                Point AP = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
-                field.MoveView(AP.X, AP.Y);
+                Point topLeft = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
+                field.MoveView(topLeft.X, topLeft.Y);
                 // Computed from raw cursor positions, so an edge-clamped drag still counts as
                 // movement.
                 dragDistance = (pos - startPoint).Length;

@@ -65,19 +65,19 @@ namespace LandaLix.Controls
                 {
                     vChange = e.VerticalChange;
                     newHeight = component.Height - vChange;
-                    double oY = component.Top + component.Height;
+                    double bottom = component.Top + component.Height;
                     // Dragging the top edge above the wall clamps the top to 0 and stretches the
                     // height to the old bottom edge, so the bottom edge stays put.
                     if (component.Top + vChange < 0)
                     {
                         component.MoveView(component.Left, 0);
-                        component.ResizeView(component.Width, oY);
+                        component.ResizeView(component.Width, bottom);
                     }
                     else if (newHeight < control.MinHeight)
                     {
                         // Shrinking past MinHeight pins the height to MinHeight and moves the top
-                        // so the bottom edge stays at oY.
-                        component.MoveView(component.Left, oY - control.MinHeight);
+                        // so the bottom edge stays where it was.
+                        component.MoveView(component.Left, bottom - control.MinHeight);
                         component.ResizeView(component.Width, control.MinHeight);
                     }
                     else
@@ -111,13 +111,13 @@ namespace LandaLix.Controls
                     // hChange is capped so the control cannot shrink below MinWidth; e.g.
                     // ActualWidth 300 and MinWidth 100 allow at most 200 per delta.
                     hChange = Math.Min(e.HorizontalChange, control.ActualWidth - control.MinWidth);
-                    double oX = component.Left + component.Width;
-                    // Past the left wall edge the window snaps to x = 0 and takes width oX, so the
-                    // right edge stays fixed.
+                    double right = component.Left + component.Width;
+                    // Past the left wall edge the window snaps to x = 0 and takes the old right edge as
+                    // its width, so the right edge stays fixed.
                     if (component.Left + hChange < 0)
                     {
                         component.MoveView(0, component.Top);
-                        component.ResizeView(oX, component.Height);
+                        component.ResizeView(right, component.Height);
                     }
                     else
                     {

@@ -46,8 +46,8 @@ namespace LandaLix.Controls
                 Point pos = e.GetPosition(parent);
                 // Cursor minus grab offset is the field's top-left corner, e.g. cursor (150,80)
                 // with offset (30,20) gives (120,60) before clamping.
-                Point AP = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
-                field.MoveView(AP.X, AP.Y);
+                Point topLeft = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
+                field.MoveView(topLeft.X, topLeft.Y);
             }
         }
 
@@ -59,8 +59,8 @@ namespace LandaLix.Controls
             {
                 UIElement parent = VisualTreeManager.FindVisualParent<Canvas>(this);
                 Point pos = e.GetPosition(parent);
-                Point AP = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
-                field.MoveView(AP.X, AP.Y);
+                Point topLeft = CorrectPosition(pos - dragShift, new Size(field.Width, field.Height), parent.RenderSize);
+                field.MoveView(topLeft.X, topLeft.Y);
                 // Uses unclamped cursor points, so dragging into an edge still reports a nonzero
                 // distance.
                 dragDistance = (pos - startPoint).Length;
