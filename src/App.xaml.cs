@@ -16,7 +16,7 @@ namespace LandaLix
             base.OnStartup(e);
             // Registered before loading the settings so that a crash inside LoadConfiguration
             // still reaches ex.log.
-            AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(MyHandler);
+            AppDomain.CurrentDomain.UnhandledException += LogUnhandledException;
 
             configurator = new ConfiguratorModel();
 
@@ -37,7 +37,7 @@ namespace LandaLix
         /// Logs the message and stack trace for the exception and at most two inner levels; deeper
         /// ones are dropped.
         /// </summary>
-        static void MyHandler(object sender, UnhandledExceptionEventArgs args)
+        static void LogUnhandledException(object sender, UnhandledExceptionEventArgs args)
         {
             // The relative path puts ex.log in the working directory, and true appends rather than
             // overwrites.

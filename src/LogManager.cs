@@ -31,17 +31,16 @@ namespace LandaLix
                 // int.MaxValue as timeout means waiting effectively forever, so writes from
                 // several threads are serialized rather than failing.
                 locker.AcquireWriterLock(int.MaxValue); // Lock the file
-                String fileName = logFileName;
                 // Local time in the current culture format, one entry per line.
                 String line = String.Format("{0}: {1}\r\n", DateTime.Now.ToString(), message);
 
-                if (!File.Exists(fileName)) // If the file doesn't exist, write to a new file
+                if (!File.Exists(logFileName)) // If the file doesn't exist, write to a new file
                 {
-                    File.WriteAllText(fileName, line);
+                    File.WriteAllText(logFileName, line);
                 }
                 else // Else append to existing file
                 {
-                    File.AppendAllText(fileName, line);
+                    File.AppendAllText(logFileName, line);
                 }
             }
             finally

@@ -10,7 +10,7 @@ namespace LandaLix.Controls
         public DataTemplate OverlayFieldTemplate { get; set; }
         public override DataTemplate SelectTemplate(object item, DependencyObject container)
         {
-            var template = (DataTemplate)null;
+            DataTemplate template = null;
             if (item is SimpleFieldModel)
             {
                 template = SimpleFieldTemplate;

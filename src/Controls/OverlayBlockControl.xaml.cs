@@ -34,7 +34,7 @@ namespace LandaLix.Controls
         /// </summary>
         private void MouseDragElementBehavior_DragBegun(object sender, MouseEventArgs e)
         {
-            if ((FieldModel)this.DataContext != null)
+            if (DataContext != null)
             {
                 UIElement parent = VisualTreeManager.FindVisualParent<Canvas>(this);
                 Point pos = e.GetPosition(this);

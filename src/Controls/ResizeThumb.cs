@@ -13,7 +13,7 @@ namespace LandaLix.Controls
     {
         private FrameworkElement parent = null;
         private UserControl control = null;
-        private LandaLix.Models.FieldModel component = null;
+        private FieldModel component = null;
         private Size fieldSize = new Size();
         public ResizeThumb()
         {
@@ -26,8 +26,8 @@ namespace LandaLix.Controls
         {
             // The wall bounds come from the nearest Canvas ancestor and are read once per drag;
             // without one, fieldSize stays empty.
-            parent = (Canvas)VisualTreeManager.FindVisualParent<Canvas>(this);
-            control = (UserControl)VisualTreeManager.FindVisualParent<UserControl>(this);
+            parent = VisualTreeManager.FindVisualParent<Canvas>(this);
+            control = VisualTreeManager.FindVisualParent<UserControl>(this);
             component = (FieldModel)DataContext;
             if (parent != null)
             {

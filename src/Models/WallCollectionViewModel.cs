@@ -55,7 +55,7 @@ namespace LandaLix.Models
         }
         public WallDataViewModel AddWallConnection(WallDataViewModel connection)
         {
-            var oldConnection = (WallDataViewModel)null;
+            WallDataViewModel oldConnection = null;
             switch (connection.WallData.WallConnectionData.Way)
             {
                 case ConnectionWay.Net:
