@@ -26,7 +26,7 @@ namespace LandaLix.Dialogs
             var user = UsersComboBox.SelectedItem as UserModel;
             if (user != null && user.SavePassword)
             {
-                PasswordBox.Password = user.Passsword;
+                PasswordBox.Password = user.Password;
                 SavePasswordCheckBox.IsChecked = true;
             }
         }

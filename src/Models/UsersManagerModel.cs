@@ -52,7 +52,7 @@ namespace LandaLix.Models
                     }
                     else
                     {
-                        if (currentUser.Passsword != enterWindow.UserPassword)
+                        if (currentUser.Password != enterWindow.UserPassword)
                         {
                             if (MessageBox.Show(invalidPasswordMsg, errorMsg, MessageBoxButton.YesNo,
                                 MessageBoxImage.Exclamation) == MessageBoxResult.No)
