@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -155,9 +154,8 @@ namespace LandaLix.Models
 
         public void ResizeFieldFinished(SimpleFieldModel block)
         {
-            var scale = OwnerWall.Scale;
-            OwnerWall.WallData.MoveBlock(Id, block.Id, (int)Math.Round(block.Left / scale), (int)Math.Round(block.Top / scale),
-                (int)Math.Round(block.Width / scale), (int)Math.Round(block.Height / scale));
+            OwnerWall.WallData.MoveBlock(Id, block.Id, OwnerWall.ToWallPixels(block.Left), OwnerWall.ToWallPixels(block.Top),
+                OwnerWall.ToWallPixels(block.Width), OwnerWall.ToWallPixels(block.Height));
         }
     }
 }

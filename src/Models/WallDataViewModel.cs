@@ -181,8 +181,12 @@ namespace LandaLix.Models
         }
         public void ResizeFieldFinished(FieldModel field)
         {
-            WallData.MoveWindow(field.Id, (int)Math.Round(field.Left / Scale), (int)Math.Round(field.Top / Scale),
-                (int)Math.Round(field.Width / Scale), (int)Math.Round(field.Height / Scale));
+            WallData.MoveWindow(field.Id, ToWallPixels(field.Left), ToWallPixels(field.Top), ToWallPixels(field.Width),
+                ToWallPixels(field.Height));
+        }
+        public int ToWallPixels(double viewLength)
+        {
+            return (int)Math.Round(viewLength / Scale);
         }
         public void LoadLayout(string name)
         {
